@@ -312,8 +312,9 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();
+		// Integers: the top is excluded. Floats: the top is included.
 		public static int Range(int min, int max) => random.Next(min, max);
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+		public static float Range(float min, float max) => min + (max - min) * random.Next(1000001) / 1000000f;
 	}
 
 	public static class Mathf
