@@ -84,6 +84,7 @@ public class PlayerMovement : MonoBehaviour {
     {
         FuelValue = 100;
         TimeCal = 60;
+        Isdead = false;
         dead.gameObject.SetActive(false);
         die.SetActive(true);
         die.GetComponent<Camera>().enabled = true;

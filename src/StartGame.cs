@@ -63,6 +63,13 @@ public class StartGame : MonoBehaviour {
 		// loading delays below would never finish.
 		Time.timeScale = 1;
 		nocoins.SetActive (false);
+		// A bought map stays unlocked.
+		if (PlayerPrefs.GetInt ("unlock") == 1) {
+			japanUnlock.SetActive (false);
+		}
+		if (PlayerPrefs.GetInt ("unlockBeach") == 1) {
+			BeachUnlock.SetActive (false);
+		}
 		// Sound and music are forced back on each time the menu opens, to match isMusic and
 		// isSound starting as true.
 		PlayerPrefs.SetInt ("SOUND", 1);
@@ -388,6 +395,7 @@ public class StartGame : MonoBehaviour {
 	{
 		Mode = "fuel";
 		PlayerPrefs.SetString("mode", Mode);
+		currentMode = Mode;
 		// The Patch value must be chosen before a mode button is pressed, or the last chosen value
 		// (0 at first) is saved.
 		PlayerPrefs.SetInt("Patch",Patch);
@@ -405,6 +413,7 @@ public class StartGame : MonoBehaviour {
 	{
 		Mode = "time";
 		PlayerPrefs.SetString("mode", Mode);
+		currentMode = Mode;
 		PlayerPrefs.SetInt("Patch",Patch);
 		StartCoroutine (Game_Start ());
 
@@ -420,6 +429,7 @@ public class StartGame : MonoBehaviour {
 	{
 		Mode = "traffic";
 		PlayerPrefs.SetString("mode", Mode);
+		currentMode = Mode;
 		PlayerPrefs.SetInt("Patch",Patch);
 		StartCoroutine (Game_Start ());
 
@@ -578,7 +588,7 @@ public class StartGame : MonoBehaviour {
 	{
 		if (PlayerPrefs.GetInt ("coins") >= 50000) {
 			PlayerPrefs.SetInt ("coins",PlayerPrefs.GetInt("coins")-50000);
-			PlayerPrefs.SetInt ("unlock2", 1);
+			PlayerPrefs.SetInt ("unlockBeach", 1);
 			BeachUnlock.SetActive (false);
 		} else {
 			nocoins.SetActive (true);

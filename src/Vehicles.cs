@@ -33,9 +33,7 @@ public int rangeval;
 		t = t - 1f * Time.deltaTime;
 
 
-		// Firing at 1 rather than 0 makes each gap one second shorter, so a roll of 1 spawns again
-		// on the next frame.
-		if (t <= 1) {
+		if (t <= 0) {
 
 			pindex = Random.Range (0, pList.Count);
 			print ("this is pindex" + pindex);

@@ -17,4 +17,15 @@ public class MenuTests : Scene
 		Assert.False(Shown("Bike0"));
 		Assert.Equal("1234", Get<Text>("coins").text);
 	}
+
+	[Fact]
+	public void BoughtMapsStayUnlockedAndTheBeachIsNotBike2()
+	{
+		PlayerPrefs.SetInt("coins", 60000);
+		Open("call JapanUnlock", "call BeachUnlockbtn", "load Menu", "wait 0.02");
+		Assert.False(Shown("japanUnlock"));
+		Assert.False(Shown("BeachUnlock"));
+		Do("call Garage", "call Next", "call Next");
+		Assert.True(Shown("LockPanel"));
+	}
 }
