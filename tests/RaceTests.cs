@@ -27,7 +27,9 @@ public class RaceTests : Scene
 		Race("endless", "call Accelerate", "wait 2");
 		Assert.Equal("14 KM/H", Shows("Speed"));
 		Assert.Equal("25", Shows("Score"));
-		Do("call NormalAcceleration", "call brake", "call Accelerate", "wait 2");
+		Do("call NormalAcceleration", "wait 0.5");
+		Assert.Equal("10 KM/H", Shows("Speed"));
+		Do("call brake", "call Accelerate", "wait 2");
 		Assert.Equal("1 KM/H", Shows("Speed"));
 		Do("call NormalAcceleration", "tilt 0.2", "wait 1");
 		Assert.Equal(4, Find("Bike").GetComponent<Rigidbody>().velocity.z);
@@ -118,6 +120,8 @@ public class RaceTests : Scene
 		Assert.True(Shown("LevelList"));
 		Assert.False(Shown("MainCanvas"));
 		Assert.True(Get<Button>("Level2").interactable);
+		Do("call modes endless", "wait 3.1", "load Menu", "wait 0.02");
+		Assert.True(Shown("MainPanel"));
 	}
 
 	[Fact]

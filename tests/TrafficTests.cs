@@ -13,7 +13,7 @@ public class TrafficTests : Scene
 		var cars = Engine.Objects.Where(o => o.name.StartsWith("Car")).Select(o => o.transform.position).ToList();
 		Assert.All(cars, car => Assert.Contains(car.x, new[] { -8, -2.5f, 2.5f, 8 }));
 		Assert.All(cars, car => Assert.InRange(car.z, z - 103, z + 140));
-		Assert.Contains(cars, car => car.z > z + 60);
+		Assert.Contains(cars, car => car.z > z + 95);
 	}
 
 	[Fact]
