@@ -58,7 +58,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the method of that name, private ones too, on each script of this object.</summary>
-		public void SendMessage(string methodName, object value = null)
+		public void SendMessage(string methodName, object value)
 		{
 			foreach (var script in GetComponents<MonoBehaviour>())
 				script.Call(methodName, value);
