@@ -14,9 +14,11 @@ public class RaceTests : Scene
 		Do(commands);
 	}
 
-	/// <summary>The run's stats as MenuScript pays them; they are read again in the frames after the stop.</summary>
-	static void AssertRunPaid(int before)
+	/// <summary>The game stopped, the game-over canvas up and the run's stats paid (they are read again in the frames after the stop).</summary>
+	static void AssertGameOver(int before)
 	{
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Shown("Gamecanvas"));
 		int paid = PlayerPrefs.GetInt("coins") - before, stats = (int)(PlayerMovement.distCoin + PlayerMovement.ScrCoin + PlayerMovement.speedCoin + PlayerMovement.NearMiss);
 		Assert.InRange(paid, stats - 1, stats);
 	}
@@ -49,9 +51,7 @@ public class RaceTests : Scene
 		Assert.Equal(Color.red, Get<Image>("Fill").color);
 		Assert.True(Get<AudioSource>("AlarmSound").isPlaying);
 		Do("wait 5");
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(Shown("Gamecanvas"));
-		AssertRunPaid(0);
+		AssertGameOver(0);
 	}
 
 	[Fact]
@@ -75,9 +75,7 @@ public class RaceTests : Scene
 		Do("wait 5");
 		Assert.Equal(Color.red, Get<Text>("TimeText").color);
 		Do("wait 9");
-		Assert.Equal(0, Time.timeScale);
-		Assert.True(Shown("Gamecanvas"));
-		AssertRunPaid(0);
+		AssertGameOver(0);
 	}
 
 	[Fact]
@@ -115,7 +113,7 @@ public class RaceTests : Scene
 		Assert.True(Shown("LevelCompleteCanvas"));
 		Assert.Equal("1", Shows("Level"));
 		Assert.Equal("100", Shows("missionsetcoin"));
-		AssertRunPaid(50 + 100);
+		AssertGameOver(50 + 100);
 		Do("load Menu", "wait 0.02");
 		Assert.True(Shown("LevelList"));
 		Assert.False(Shown("MainCanvas"));
