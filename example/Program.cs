@@ -64,8 +64,9 @@ public static class Program
 		script.gameObject.SendMessage(method, int.TryParse(arg, out int number) ? number : arg);
 	}
 
-	static GameObject Bike() => Engine.Objects.FirstOrDefault(o => o.GetComponent<PlayerMovement>() != null)
-		?? throw new ArgumentException("no bike in this scene");
+	static GameObject FindBike() => Engine.Objects.FirstOrDefault(o => o.GetComponent<PlayerMovement>() != null);
+
+	static GameObject Bike() => FindBike() ?? throw new ArgumentException("no bike in this scene");
 
 	static GameObject Tagged(string tag) => new GameObject(tag) { tag = tag };
 
@@ -73,7 +74,7 @@ public static class Program
 	{
 		foreach (var root in Engine.Objects.Where(o => o.transform.parent == null))
 			Print(root, "");
-		var bike = Engine.Objects.FirstOrDefault(o => o.GetComponent<PlayerMovement>() != null);
+		var bike = FindBike();
 		if (bike != null)
 			Console.WriteLine($"bike at {bike.transform.position}, speed {bike.GetComponent<Rigidbody>().velocity.magnitude:F1}");
 		Console.WriteLine($"timeScale {Time.timeScale}");
