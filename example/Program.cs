@@ -138,7 +138,7 @@ public static class Program
 		var garage = Child("GaragePanel", game.MainCanvas.transform, false);
 		game.Lock = Child("Lock", Child("LockPanel", garage.transform, false).transform);
 		Child("Cost", Child("Price", game.Lock.transform).transform).AddComponent<Text>();
-		game.LevelsToUnlock = Child("LevelsToUnlock", Child("LevelList", null, false).transform);
+		game.LevelsToUnlock = Child("LevelsToUnlock", Child("LevelList", Child("LevelCanvas", null).transform, false).transform);
 		for (int i = 1; i <= 10; i++)
 			Child("Level" + i, game.LevelsToUnlock.transform).AddComponent<Button>().interactable = false;
 		game._Garage = Child("_Garage", null);

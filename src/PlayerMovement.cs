@@ -293,7 +293,9 @@ public class PlayerMovement : MonoBehaviour {
 
 	{
 
-		ScrCoin = HighScore;
+		// Held while dead, so the score that a career crash zeroes stays zero.
+		if (!Isdead)
+		ScrCoin = ScoreToCal;
 		distCoin = DisttoCal;
 
 		if (rigid.velocity.magnitude > speedCoin) {
@@ -391,7 +393,7 @@ public class PlayerMovement : MonoBehaviour {
 					Debug.Log ("GameOver");
 				} else if (TimeCal <= 10) {
 
-					timeup.GetComponent<Animator> ().SetBool ("TimeUp", false);
+					timeup.GetComponent<Animator> ().SetBool ("TimeUp", true);
 					timeup.GetComponent<Text> ().color = Color.red;
 
 					if (!AlarmSound.isPlaying) {
@@ -456,7 +458,7 @@ public class PlayerMovement : MonoBehaviour {
 						Debug.Log ("GameOver");
 					} else if (TimeCal <= 10) {
 
-						timeup.GetComponent<Animator> ().SetBool ("TimeUp", false);
+						timeup.GetComponent<Animator> ().SetBool ("TimeUp", true);
 						timeup.GetComponent<Text> ().color = Color.red;
 
 						if (!AlarmSound.isPlaying) {

@@ -76,6 +76,8 @@ public class StartGame : MonoBehaviour {
 		PlayerPrefs.SetInt ("MUSIC", 1);
 		helpImg.gameObject.SetActive (false);
 		settingMenu.gameObject.SetActive (false);
+		ishelp = false;
+		setting = false;
 
 
 		MainCanvas.gameObject.SetActive (true);
@@ -345,9 +347,10 @@ public class StartGame : MonoBehaviour {
 			MainCanvas.transform.GetChild (1).gameObject.SetActive (false);
 			MainCanvas.transform.GetChild (0).gameObject.SetActive (false);
 			GameModes.gameObject.SetActive (false);
-			// Uses the root, so the whole hierarchy holding the level buttons is toggled, not just
-			// their parent.
+			// Uses the root, so the whole hierarchy holding the level buttons is toggled, and the
+			// parent, which Stageback hides.
 			LevelsToUnlock.transform.root.gameObject.SetActive (true);
+			LevelsToUnlock.transform.parent.gameObject.SetActive (true);
 
 		} else
 		{
@@ -518,8 +521,6 @@ public class StartGame : MonoBehaviour {
 	}
 	public void Setting()
 	{
-		// The static flag keeps its value across scene loads, so the panel may open already
-		// toggled.
 		setting=!setting;
 		if (setting) {
 			settingMenu.gameObject.SetActive (true);

@@ -114,6 +114,8 @@ public class MenuTests : Scene
 		Open("call Play", "wait 5", "call modes career", "call Stageback", "wait 5");
 		Assert.True(Shown("GameModes"));
 		Assert.False(Shown("LevelList"));
+		Do("call modes career");
+		Assert.True(Shown("LevelList"));
 	}
 
 	[Fact]

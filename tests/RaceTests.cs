@@ -159,7 +159,8 @@ public class RaceTests : Scene
 	[Fact]
 	public void CareerCrashForfeitsTheStats()
 	{
-		Open("call modes career", "call Levels 1", "wait 3.1", "call Accelerate", "wait 1", "pass Vehicles", "hit Vehicles");
+		Open("call modes career", "call Levels 1", "wait 3.1", "call Accelerate", "wait 1", "pass Vehicles", "hit Vehicles", "wait 0.02");
+		Assert.Equal(0, PlayerMovement.ScrCoin);
 		Assert.Equal(0, PlayerMovement.NearMiss);
 		Assert.Equal(0, PlayerMovement.speedCoin);
 		Assert.Equal("0", Shows("missionset"));
@@ -181,6 +182,7 @@ public class RaceTests : Scene
 		PlayerPrefs.SetFloat("score", 150);
 		Race("endless", "pass Vehicles", "wait 0.02");
 		Assert.Equal(150, PlayerPrefs.GetFloat("score"));
+		Assert.Equal(100, PlayerMovement.ScrCoin);
 		Do("pass Vehicles", "wait 0.02");
 		Assert.Equal(200, PlayerPrefs.GetFloat("score"));
 	}
