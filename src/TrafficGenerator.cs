@@ -24,7 +24,7 @@ public class TrafficGenerator : MonoBehaviour {
 	/// <summary>
 	/// The four lane X positions a car can be placed in.
 	/// </summary>
-	float[] arrR = new float[]{-8,-2.5f,2.5f,8};
+	float[] laneX = new float[]{-8,-2.5f,2.5f,8};
 
 	void AddObject(float lastObjectZ) {
 		
@@ -33,19 +33,19 @@ public class TrafficGenerator : MonoBehaviour {
 		// Each new car goes a random gap beyond the farthest one.
 		float objectPositionZ = lastObjectZ + UnityEngine.Random.Range(objectsMinDistance, objectsMaxDistance);
 
-        int index = UnityEngine.Random.Range(0, 4);
+        int index = UnityEngine.Random.Range(0, laneX.Length);
 
 
-			obj.transform.position = new Vector3(arrR[index], 0, objectPositionZ); 
+			obj.transform.position = new Vector3(laneX[index], 0, objectPositionZ); 
 
 		objects.Add(obj);
 	}
 
 	void GenerateObjectsIfRequired() {
-		// Works on Z, the road's forward axis, despite the X in the name.
-		float playerX = transform.position.z; 
-		float removePositionZ = playerX - screenWidthInPoints;
-		float addPsoitionZ = playerX + screenWidthInPoints;
+		// Works on Z, the road's forward axis.
+		float playerZ = transform.position.z; 
+		float removePositionZ = playerZ - screenWidthInPoints;
+		float addPositionZ = playerZ + screenWidthInPoints;
 
 		// Starting at 0 means the first car goes just past the origin, and no car is placed behind
 		// it.
@@ -69,7 +69,7 @@ public class TrafficGenerator : MonoBehaviour {
 		}
 
 		// At most one car is added per physics step, so a large gap fills over several steps.
-		if (farthestObjectZ < addPsoitionZ) {
+		if (farthestObjectZ < addPositionZ) {
 			AddObject(farthestObjectZ);
 		}
 	}
