@@ -16,7 +16,7 @@ public class PlayerMovement : MonoBehaviour {
 	public static float distCoin;
 	public static float ScrCoin;
 	public static float speedCoin;
-	float counter;
+	float forwardSpeed;
     public Color color;
 	public GameObject die;
     float HighScore, HighDist;
@@ -108,7 +108,7 @@ public class PlayerMovement : MonoBehaviour {
 				Rewarded_Button.SetActive(false);
 			}
 
-			Camera.main.GetComponent<Camera>().enabled = false;
+			Camera.main.enabled = false;
 			dead.gameObject.SetActive (true);
 			img.gameObject.SetActive (true);
 			Isdead = true;
@@ -344,7 +344,7 @@ public class PlayerMovement : MonoBehaviour {
 				// Distance is measured straight from a fixed start point and shown in kilometres,
 				// e.g. 2500 units gives 2.5.
 				DisttoCal = Vector3.Distance(new Vector3(0, 0, .3f), 
-				base.transform.position)/1000; 
+				transform.position)/1000; 
 
 				Dist.text = DisttoCal.ToString("F0") + " KMs";
 				time.gameObject.SetActive (false);
@@ -375,7 +375,7 @@ public class PlayerMovement : MonoBehaviour {
 				}
 			} else if (StartGame.currentMode == "time") {
 				DisttoCal = Vector3.Distance(new Vector3(0, 0, .3f), 
-				base.transform.position)/1000; 
+				transform.position)/1000; 
 
 				Dist.text = DisttoCal.ToString("F0") + " KMs";
 
@@ -411,7 +411,7 @@ public class PlayerMovement : MonoBehaviour {
 			} else if (StartGame.currentMode == "endless") {
 				
 				DisttoCal = Vector3.Distance(new Vector3(0, 0, .3f), 
-				base.transform.position)/1000; 
+				transform.position)/1000; 
 
 				Dist.text = DisttoCal.ToString("F0") + " KMs";
 				time.gameObject.SetActive (false);
@@ -422,7 +422,7 @@ public class PlayerMovement : MonoBehaviour {
 			else if (StartGame.currentMode == "career") {
 				
 				DisttoCal = Vector3.Distance(new Vector3(0, 0, .3f), 
-				base.transform.position)/1000; 
+				transform.position)/1000; 
 
 				Dist.text = DisttoCal.ToString("F0") + " / " + StartGame.currentlevel + " KMs";
 
@@ -516,35 +516,34 @@ public class PlayerMovement : MonoBehaviour {
 				BikeFR.SetBool ("IsForward", true);
 				RightHand.SetBool ("IsAccelerate", true);
 				LeftHand.SetBool ("IsBreak", false);
-				// counter is the forward speed; accelerating adds 0.05 per step up to speed,
-				// braking drops 0.5 down to BrakeSpeed, and coasting drops 0.08 down to
-				// NormalSpeed.
-				if (counter <= speed) {
-					counter += 0.05f;
+				// Accelerating adds 0.05 per step up to speed, braking drops 0.5 down to
+				// BrakeSpeed, and coasting drops 0.08 down to NormalSpeed.
+				if (forwardSpeed <= speed) {
+					forwardSpeed += 0.05f;
 
 				} else {
-					counter = speed;
+					forwardSpeed = speed;
 				}
 			} else if (IsBrake) {
 				BikeFR.SetBool ("IsReverse", true);
 				LeftHand.SetTrigger ("IsBreak");
 				RightHand.SetBool ("IsAccelerate", false);
-				if (counter > BrakeSpeed) {
-					counter -= 0.5f;
+				if (forwardSpeed > BrakeSpeed) {
+					forwardSpeed -= 0.5f;
 
 				} else {
-					counter = BrakeSpeed;
+					forwardSpeed = BrakeSpeed;
 				}
 			} else {
 				BikeFR.SetBool ("IsForward", false);
 				BikeFR.SetBool ("IsReverse", false);
 				LeftHand.SetBool ("IsBreak", false);
 				RightHand.SetBool ("IsAccelerate", false);
-				if (counter > NormalSpeed) {
-					counter -= 0.08f;
+				if (forwardSpeed > NormalSpeed) {
+					forwardSpeed -= 0.08f;
 
 				} else {
-					counter = NormalSpeed;
+					forwardSpeed = NormalSpeed;
 				}
 			}
 
@@ -566,10 +565,10 @@ public class PlayerMovement : MonoBehaviour {
 
 
 
-			// Sideways velocity is tilt × 25 and forward is counter, then both are doubled, e.g.
-			// tilt 0.2 gives 10 sideways.
-			float deadZone = tiltAroundZ * 5f;
-			Vector3 dir = new Vector3 (deadZone * 5f, 0, counter);
+			// Sideways velocity is tilt × 25 and forward is forwardSpeed, then both are doubled,
+			// e.g. tilt 0.2 gives 10 sideways.
+			float steer = tiltAroundZ * 5f;
+			Vector3 dir = new Vector3 (steer * 5f, 0, forwardSpeed);
 			rigid.velocity = dir * 2f;
 
 
