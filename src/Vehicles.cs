@@ -38,7 +38,7 @@ public int rangeval;
 			pindex = Random.Range (0, pList.Count);
 			print ("this is pindex" + pindex);
 
-			GameObject p = Instantiate(pList[pindex]) as GameObject;
+			Instantiate(pList[pindex]);
 			print (pList[pindex]);
 
 
